@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class BattleLevel5 : BattleLevel
+{
+    private void Awake()
+    {
+    }
+
+    /// <summary>
+    /// Success is handled entirely by BattleLevel.
+    /// </summary>
+    public override void OnSucceed()
+    {
+        base.OnSucceed();
+
+    }
+
+}

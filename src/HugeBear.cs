@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses Ship unchanged; this class declares no skill, fields or overrides.
+/// </summary>
+public class HugeBear : Ship
+{
+}
