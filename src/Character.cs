@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JsonData = LitJson.JsonData;
+using Ether.DualityShip;
 
 /// <summary>
 /// Lazily created singleton. The first access builds the instance and registers every trait type

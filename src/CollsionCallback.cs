@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 
-public delegate void CallbackCollision2D(Collision2D collision);
-public delegate void CallbackCollider2D(Collider2D collider);
 
 /// <summary>
 /// Passes 2D physics events to callbacks set by code; any callback left unset is ignored.

@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 using JsonMapper = LitJson.JsonMapper;
 using JsonData = LitJson.JsonData;
 using JsonType = LitJson.JsonType;
+using Ether.DualityShip;
 
 /// <summary>
 /// Singleton profile. Creating it loads the save file and subscribes to scene unloads, so every

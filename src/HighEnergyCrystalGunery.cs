@@ -1,4 +1,5 @@
 using UnityEngine;
+using Ether.DualityShip;
 
 /// <summary>
 /// Charged shot. Holding fire spawns a bullet at m_ChargePoint and pours Electric into it, and it

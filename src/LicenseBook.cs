@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Ether.DualityShip;
 
 public class LicenseBook : MonoBehaviour {
 

@@ -39,14 +39,14 @@ public class MineFiledLevel : Level
         // the player's fleet.
         for (int i = 0; i < m_RecycleStones.Count; i++)
         {
-            if (m_RecycleStones[i].m_StoneLevel == ShipStruct.StoneLevel.SMALL)
+            if (m_RecycleStones[i].m_StoneLevel == Stone.StoneLevel.LEVLE_1)
             {
                 if (ItemFactory.Instance.IsMaterial(ItemFactory.Instance.GetItemType(m_RecycleStones[i].m_Kind)))
                 {
                     m_GetItems.Add(ItemFactory.Instance.createItem(m_RecycleStones[i].m_Kind.ToString()));
                 }
             }
-            else if (m_RecycleStones[i].m_StoneLevel > ShipStruct.StoneLevel.SMALL)
+            else if (m_RecycleStones[i].m_StoneLevel > Stone.StoneLevel.LEVLE_1)
             {
                 Player.Instance.addShip(m_RecycleStones[i]);
             }

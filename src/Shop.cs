@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using Math;
 
 /// <summary>
 /// Buy/sell dialog. The buy list is generated once per component from today's seed and reused, and

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Math;
 
 public class Stock  {
     public enum StockID {

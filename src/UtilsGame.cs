@@ -1,5 +1,7 @@
 using UnityEngine;
 using System;
+using Ether.DualityShip;
+using Math;
 
 class UtilsGame
 {

@@ -31,7 +31,7 @@ namespace Ether.DualityShip
 
         }
 
-        protected override void Start()
+        public override void Start()
         {
             base.Start();
 

@@ -15,7 +15,7 @@ namespace Assets.Scene.TankDemo.Script.Common.Utils
         public static float lerp(float a, float b, float x)
         {
             // cosine interpolation
-            float f = (1f - (float)Math.Cos(x * (float)Math.PI)) * 0.5f;
+            float f = (1f - (float)System.Math.Cos(x * (float)System.Math.PI)) * 0.5f;
             return a * (1 - f) + b * f;
         }
     }
