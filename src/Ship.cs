@@ -460,6 +460,11 @@ public class Ship : MonoBehaviour
         else
         {
             turnTo(delta, deltaTime);
+            // Backs off when closer than half its range, so it keeps its distance.
+            if (distance < range * 0.5f)
+            {
+                moveBack();
+            }
             OnFight();
         }
     }
