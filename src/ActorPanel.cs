@@ -37,9 +37,9 @@ public class ActorPanel : MonoBehaviour {
         for (var i = 0; i < Commander.Instance.m_Characters.Length; i++) {
             var c = Commander.Instance.m_Characters[i];
             if (null != c) {
-                m_CharacterL.text = m_CharacterL.text + shachieve[i] + c.m_Name + "的";
-                if (i != Commander.Instance.m_Characters.Length - 1)
+                if (isPutu)
                     m_CharacterL.text += ",";
+                m_CharacterL.text = m_CharacterL.text + shachieve[i] + c.m_Name + "的";
                 isPutu = true;
             }
         }

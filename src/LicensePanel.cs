@@ -104,17 +104,18 @@ public class LicensePanel : MonoBehaviour
             }
         }
         // If any exam is still stored as 0, the product is 0 and no button shows. With stored
-        // values 1,1,1 the product is 1 (normal); 1,1,3 gives 3 (good); 3,3,1 gives 9 (perfect).
+        // values 1,1,1 the product is 1 (normal); 1,1,2 to 2,2,1 give 2 to 4 (good); 2,2,2 gives 8
+        // (perfect).
         int level_mul = Player.Instance.DriveLicenseState[(int)level, 0] * Player.Instance.DriveLicenseState[(int)level, 1] * Player.Instance.DriveLicenseState[(int)level, 2];
         if(level_mul == 1)
         {
             m_NormalLicenseB.gameObject.SetActive(true);
         }
-        else if(level_mul > 1 && level_mul < 9)
+        else if(level_mul > 1 && level_mul < 8)
         {
             m_GoodLicenseB.gameObject.SetActive(true);
         }
-        else if(level_mul >= 9)
+        else if(level_mul >= 8)
         {
             m_PerfactLicenseB.gameObject.SetActive(true);
         }
