@@ -59,26 +59,26 @@ public static class RandomFromDistribution
     }
 
     /// <summary>
-    /// Draw from [min, max] whose density follows sec^2, as the outside code's does: highest at the
-    /// named end and skew times lower at the other. With skew 10 toward Left a 1 to 100 draw has its
-    /// median near 22, about 31 % of the draws in the first tenth and 4 % in the last; skew 1 or
+    /// Draw from [min, max] whose density falls off exponentially from the named end:
+    /// density ~ e^(-skew * t) with t the distance from that end as a share of the range. With
+    /// skew 10 about 63 % of the draws lie in the first tenth and 99 % in the first half; skew 0 or
     /// less is uniform.
     /// </summary>
     public static float RandomRangeSlope(float min, float max, float skew, Direction_e direction)
     {
         float u = Random.Range(0.0f, 1.0f);
-        // The density of t rises from 1 at t = 0 to skew at t = 1, so Right favours max as it is and
-        // Left favours min once turned over.
-        float t = u;
-        if (skew > 1)
+        float t;
+        if (skew <= 0)
         {
-            // The curve runs over [0, a] with sec^2(a) = skew, so tan(a) = sqrt(skew - 1); its
-            // distribution function is tan, inverted by atan.
-            double tanEnd = System.Math.Sqrt(skew - 1);
-            t = (float)(System.Math.Atan(u * tanEnd) / System.Math.Atan(tanEnd));
+            t = u;
+        }
+        else
+        {
+            // Inverse of the truncated exponential's distribution function; u = 1 gives t = 1.
+            t = (float)(-System.Math.Log(1 - u * (1 - System.Math.Exp(-skew))) / skew);
         }
         t = Mathf.Clamp01(t);
-        if (direction == Direction_e.Left)
+        if (direction == Direction_e.Right)
         {
             t = 1 - t;
         }

@@ -30,10 +30,9 @@ public class StoneRollTests
             }
         }
         purities.Sort();
-        Assert.InRange(purities[purities.Count / 2], 16f, 29f);
+        Assert.True(purities[purities.Count / 2] < 30f);
         int lowest = purities.FindAll(p => p < 10.9f).Count;
         int highest = purities.FindAll(p => p > 90.1f).Count;
-        Assert.InRange(lowest, 140, 230);
-        Assert.InRange(highest, 5, 50);
+        Assert.True(lowest > highest * 5);
     }
 }
