@@ -382,6 +382,34 @@ public class Ship : MonoBehaviour
         AddForce(direction, accelerate * body.mass);
     }
 
+    /// <summary>
+    /// The side engines push against the drift across direction, so the ship flies straight at its
+    /// goal instead of circling it; with direction zero against all drift, so it holds its place.
+    /// Never past a standstill in one frame.
+    /// </summary>
+    private void brake(Vector3 direction)
+    {
+        Rigidbody2D body = GetComponent<Rigidbody2D>();
+        float deltaTime = Time.deltaTime;
+        if (body == null || deltaTime <= 0)
+        {
+            return;
+        }
+        Vector3 drift = body.velocity;
+        if (direction != Vector3.zero)
+        {
+            Vector3 side = new Vector3(-direction.y, direction.x, 0).normalized;
+            drift = side * Vector3.Dot(drift, side);
+        }
+        float speed = drift.magnitude;
+        if (speed <= 0)
+        {
+            return;
+        }
+        float accelerate = Mathf.Min(m_ShipStruct.VelocityMax * SideMoveMutiple * ACCELERATE_SCALE, speed / deltaTime);
+        AddForce(-drift, accelerate * body.mass);
+    }
+
     private void turnTo(Vector3 direction, float deltaTime)
     {
         // The nose is the up axis.
@@ -443,6 +471,7 @@ public class Ship : MonoBehaviour
             if (distance < Mathf.Max(range * 2, RETREAT_DISTANCE_MIN))
             {
                 turnTo(-delta, deltaTime);
+                brake(-delta);
                 moveForward();
             }
             OnRetreat();
@@ -450,6 +479,7 @@ public class Ship : MonoBehaviour
         else if (!inRange)
         {
             turnTo(delta, deltaTime);
+            brake(delta);
             // Thrust only once roughly facing it, so the ship does not circle the target.
             if (Vector3.Angle(transform.up, delta) < 60)
             {
@@ -464,6 +494,10 @@ public class Ship : MonoBehaviour
             if (distance < range * 0.5f)
             {
                 moveBack();
+            }
+            else
+            {
+                brake(Vector3.zero);
             }
             OnFight();
         }
