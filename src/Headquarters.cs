@@ -1,35 +1,46 @@
 using UnityEngine;
 
 /// <summary>
-/// A team's root object. Its ships are the Ships anywhere under it; once none is left it goes, so
-/// a level whose TargetObj is this team is won.
+/// A team's root object. Its ships are the Ships anywhere under it, and they fight for the team's
+/// influence, so ships drawn at random (RandomLevel) take the side the scene gives the team. Once
+/// none is left it goes, so a level whose TargetObj is this team is won.
 /// </summary>
 public class Headquarters : MonoBehaviour
 {
+    /// <summary>
+    /// The team's side, set in the scene; empty leaves each ship its own.
+    /// </summary>
+    public string m_Influence = "";
+
     void Update()
     {
-        if (!hasShip(transform))
+        if (!enlist(transform))
         {
             Destroy(gameObject);
         }
     }
 
-    private static bool hasShip(Transform root)
+    /// <summary>
+    /// Gives the team's influence to every ship under root. True while one of them is alive.
+    /// </summary>
+    private bool enlist(Transform root)
     {
+        bool alive = false;
         for (int i = 0; i < root.childCount; i++)
         {
             Transform child = root.GetChild(i);
             Ship ship = child.GetComponent<Ship>();
-            // A ship at zero structure is already going.
-            if (ship && ship.m_ShipStruct.StructurePoint > 0)
+            if (ship)
             {
-                return true;
+                if (!string.IsNullOrEmpty(m_Influence))
+                {
+                    ship.m_ShipStruct.m_Influence = m_Influence;
+                }
+                // A ship at zero structure is already going.
+                alive |= ship.m_ShipStruct.StructurePoint > 0;
             }
-            if (hasShip(child))
-            {
-                return true;
-            }
+            alive |= enlist(child);
         }
-        return false;
+        return alive;
     }
 }

@@ -234,7 +234,9 @@ public class Ship : MonoBehaviour
         weapons.SetJsonType(JsonType.Array);
         foreach (WeaponSlot slot in m_WeaponSlots)
         {
-            if (slot && slot.m_Weapon != null)
+            // Not a Unity null check: the player's ship lost in battle is destroyed, and is saved
+            // again when the scene is left, with what its slots still hold.
+            if ((object)slot != null && slot.m_Weapon != null)
             {
                 weapons.Add(Item.getItemEnumString(slot.m_Weapon.m_Type));
             }

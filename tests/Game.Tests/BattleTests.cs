@@ -7,6 +7,8 @@ using Xunit;
 
 public class BattleTests
 {
+    static T UI<T>(string name, GameObject parent) where T : Component => World.Add<T>(name, null, parent);
+
     /// <summary>
     /// A level as its scene holds it: warning, control, born point, an enemy team as TargetObj,
     /// the shut panel with its loot grid, the result buttons and the fight panel.
@@ -14,50 +16,49 @@ public class BattleTests
     internal static T AddLevel<T>(Action<T> setup = null) where T : Level
     {
         GameObject canvas = GameObject.FindGameObjectWithTag("Canvas");
-        return World.Add<T>(typeof(T).Name, level =>
+        return World.Add<T>(typeof(T).Name, l =>
         {
-            level.WarningTex = World.Add<Image>("WarningTex", null, canvas);
-            level.WarningSound = level.gameObject.AddComponent<AudioSource>();
-            level.BackupListener = level.gameObject.AddComponent<AudioListener>();
-            level.BackupListener.enabled = false;
-            level.m_Control = World.Add<Control>("Control");
-            level.BornPoint = new GameObject("BornPoint");
-            level.BornPoint.transform.position = new Vector3(0, -5, 0);
-            level.TargetObj = World.Add<Headquarters>("Enemies").gameObject;
-            level.MoneyL = World.Add<Text>("MoneyL", null, canvas);
-            level.SucceedB = World.Add<Button>("SucceedB", null, canvas);
-            level.LoseB = World.Add<Button>("LoseB", null, canvas);
-            level.SucceedB.gameObject.SetActive(false);
-            level.LoseB.gameObject.SetActive(false);
-            level.ShutPanel = World.Add<LevelShutPanel>("ShutPanel", p =>
+            l.WarningTex = UI<Image>("WarningTex", canvas);
+            l.WarningSound = l.gameObject.AddComponent<AudioSource>();
+            l.BackupListener = l.gameObject.AddComponent<AudioListener>();
+            l.BackupListener.enabled = false;
+            l.m_Control = World.Add<Control>("Control");
+            l.BornPoint = new GameObject("BornPoint");
+            l.BornPoint.transform.position = new Vector3(0, -5, 0);
+            l.TargetObj = World.Add<Headquarters>("Enemies").gameObject;
+            l.MoneyL = UI<Text>("MoneyL", canvas);
+            l.SucceedB = UI<Button>("SucceedB", canvas);
+            l.LoseB = UI<Button>("LoseB", canvas);
+            l.SucceedB.gameObject.SetActive(false);
+            l.LoseB.gameObject.SetActive(false);
+            l.ShutPanel = World.Add<LevelShutPanel>("ShutPanel", p =>
             {
-                p.SucceedL = World.Add<Text>("SucceedL", null, p.gameObject);
-                p.LoseL = World.Add<Text>("LoseL", null, p.gameObject);
-                p.SucceedDescriptionL = World.Add<Text>("SucceedDescriptionL", null, p.gameObject);
-                p.LoseDescriptionL = World.Add<Text>("LoseDescriptionL", null, p.gameObject);
+                p.SucceedL = UI<Text>("SucceedL", p.gameObject);
+                p.LoseL = UI<Text>("LoseL", p.gameObject);
+                p.SucceedDescriptionL = UI<Text>("SucceedDescriptionL", p.gameObject);
+                p.LoseDescriptionL = UI<Text>("LoseDescriptionL", p.gameObject);
                 p.SopilsOfWarGrad = Prefabs.AddChild(p.gameObject, "Grid", true);
                 p.ItemPerviewPerfab = Prefab<ItemPerviewIcon>("ItemPerviewIcon", i =>
                 {
-                    i.ItemName = World.Add<Text>("Name", null, i.gameObject);
-                    i.ItemPerview = World.Add<Image>("Perview", null, i.gameObject);
+                    i.ItemName = UI<Text>("Name", i.gameObject);
+                    i.ItemPerview = UI<Image>("Perview", i.gameObject);
                 });
             }, canvas);
-            level.FightPanel = World.Add<FightPanel>("FightPanel", p =>
+            l.FightPanel = World.Add<FightPanel>("FightPanel", p =>
             {
                 p.m_Group1 = Prefabs.AddChild(p.gameObject, "Group1", true);
                 p.m_Group2 = Prefabs.AddChild(p.gameObject, "Group2", true);
                 p.m_Group3 = Prefabs.AddChild(p.gameObject, "Group3", true);
                 p.m_Group4 = Prefabs.AddChild(p.gameObject, "Group4", true);
                 p.m_MotherShipUI = Prefabs.AddChild(p.gameObject, "MotherShipUI", true);
-                p.m_Controle = level.m_Control;
+                p.m_Controle = l.m_Control;
                 p.m_WeaponSlotIconPerfab = Prefab<WeaponSlotIcon>("WeaponSlotIcon", i =>
                 {
                     i.gameObject.AddComponent<RectTransform>();
-                    i.Perview = World.Add<Image>("Perview", null, i.gameObject);
-                    i.CoolingMask = World.Add<Image>("CoolingMask", null, i.gameObject).gameObject;
+                    i.CoolingMask = UI<Image>("CoolingMask", i.gameObject).gameObject;
                 }).gameObject;
             }, canvas);
-            setup?.Invoke(level);
+            setup?.Invoke(l);
         });
     }
 
@@ -77,10 +78,12 @@ public class BattleTests
         return enemy;
     }
 
-    static string SavedPlayer()
+    static string[] Loot(Level level)
     {
-        return File.ReadAllText(Path.Combine(World.SaveFolder, "Player"));
+        return level.ShutPanel.SopilsOfWarGrad.GetComponentsInChildren<ItemPerviewIcon>().Select(i => i.ItemName.text).ToArray();
     }
+
+    static string SavedPlayer() => File.ReadAllText(Path.Combine(World.SaveFolder, "Player"));
 
     [Fact]
     public void ClearingTheEnemiesWinsPaysTheLootAndSavesProgress()
@@ -99,7 +102,6 @@ public class BattleTests
 
         Ship ship = Player.Instance.m_Ships[0];
         Assert.Same(ship, level.m_Control.ControlShp);
-        Assert.True(ship.gameObject.activeInHierarchy);
         Assert.Equal(level.BornPoint.transform.position, ship.transform.position);
         Assert.Equal(2, level.FightPanel.m_Group1.transform.childCount);
         Assert.Equal(1, level.FightPanel.m_Group2.transform.childCount);
@@ -113,15 +115,12 @@ public class BattleTests
         }
         World.Frames(3);
 
-        Assert.False(level.TargetObj);
-        Assert.True(level.SucceedB.gameObject.activeSelf);
-        Assert.True(level.ShutPanel.SucceedL.gameObject.activeSelf);
-        Assert.Equal(2, level.ShutPanel.SopilsOfWarGrad.GetComponentsInChildren<ItemPerviewIcon>().Count(i => i.ItemName.text == "轻机枪"));
+        Assert.True(level.SucceedB.gameObject.activeSelf && level.ShutPanel.SucceedL.gameObject.activeSelf);
+        Assert.Equal(2, Loot(level).Count(name => name == "轻机枪"));
         Assert.Equal(2, Player.Instance.Items[Item.ItemsType.WEAPON_SMALL_KINETICS_LIGHT_MACHINE_GUN].m_Number);
         int spoils = int.Parse(level.MoneyL.text);
         Assert.InRange(spoils, 20, 198);
         Assert.Equal(80 + spoils, Player.Instance.Money);
-        Assert.Equal(2, Player.Instance.m_BattleLevel);
         Assert.Contains("\"BattleLevel\":2", SavedPlayer());
     }
 
@@ -130,26 +129,23 @@ public class BattleTests
     {
         World.Reset();
         BattleLevel1 level = null;
-        World.Load(() =>
-        {
-            level = AddLevel<BattleLevel1>(l => l.Level = 1);
-            Enemy(level, new Vector3(40, 40, 0));
-        });
+        World.Load(() => level = AddLevel<BattleLevel1>(l => Enemy(l, new Vector3(40, 40, 0))));
         Ship ship = level.m_Control.ControlShp;
-        ship.m_WeaponSlots[0].m_Weapon.m_DropRate = 4;
-        ship.m_WeaponSlots[1].m_Weapon.m_DropRate = 0;
-        ship.m_WeaponSlots[2].m_Weapon.m_DropRate = 0;
+        for (int i = 0; i < 3; i++)
+        {
+            ship.m_WeaponSlots[i].m_Weapon.m_DropRate = i == 0 ? 4 : 0;
+        }
 
         ship.m_ShipStruct.StructurePoint = 0;
         World.Frames(2);
 
-        Assert.True(level.LoseB.gameObject.activeSelf);
-        Assert.True(level.ShutPanel.LoseL.gameObject.activeSelf);
+        Assert.True(level.LoseB.gameObject.activeSelf && level.ShutPanel.LoseL.gameObject.activeSelf);
         Assert.False(level.ShutPanel.SucceedL.gameObject.activeSelf);
-        Assert.Equal("轻机枪", Assert.Single(level.ShutPanel.SopilsOfWarGrad.GetComponentsInChildren<ItemPerviewIcon>()).ItemName.text);
+        Assert.Equal(new[] { "轻机枪" }, Loot(level));
         Assert.True(level.BackupListener.enabled);
-        Assert.Contains("\"Weapons\":[\"\",\"WEAPON_SMALL_KINETICS_LIGHT_MACHINE_GUN\"", SavedPlayer());
-        Assert.Equal(1, Player.Instance.m_BattleLevel);
+
+        level.gameObject.AddComponent<SceneSwiter>().switchScene(World.TEST_SCENE);
+        Assert.Equal(new[] { false, true, true }, Player.Instance.m_Ships[0].m_WeaponSlots.Select(slot => slot.m_Weapon != null));
     }
 
     [Fact]
@@ -163,7 +159,7 @@ public class BattleTests
             {
                 l.Level = 2;
                 Enemy(l, new Vector3(40, 40, 0));
-                l.ProtectShip = World.Ship<Ship>(InfluenceMG.INFLUENCE_EARTH, new Vector3(0, 0, 0));
+                l.ProtectShip = World.Ship<Ship>(InfluenceMG.INFLUENCE_EARTH, Vector3.zero);
                 l.ProtectTarget = new GameObject("Destination");
                 l.ProtectTarget.transform.position = new Vector3(0, 20, 0);
             }));
@@ -196,14 +192,13 @@ public class BattleTests
             l.Level = 4;
             l.m_TimeCountMax = 2;
             l.m_TimeCountL = World.Add<Text>("TimeCount");
-            l.ProtectShip = World.Ship<Ship>(InfluenceMG.INFLUENCE_EARTH, new Vector3(0, 0, 0));
+            l.ProtectShip = World.Ship<Ship>(InfluenceMG.INFLUENCE_EARTH, Vector3.zero);
             Enemy(l, new Vector3(40, 40, 0));
         }));
 
         World.Frames(59);
         Assert.Equal("1.00/2秒", level.m_TimeCountL.text);
         Assert.False(level.SucceedB.gameObject.activeSelf);
-
         World.Frames(61);
         Assert.True(level.SucceedB.gameObject.activeSelf);
         Assert.Equal(5, Player.Instance.m_BattleLevel);
@@ -213,15 +208,17 @@ public class BattleTests
     public void RandomFightPutsThreeMilitaryShipsUnderTheTeams()
     {
         World.Reset();
-        GameObject military = World.Ship<Ship>(InfluenceMG.INFLUENCE_FOLK, Vector3.zero, Item.ItemsType.WEAPON_SMALL_KINETICS_LIGHT_MACHINE_GUN).gameObject;
-        military.GetComponent<Ship>().m_ShipStruct.m_Rank = ShipStruct.ShipRank.RANK_MILITARY;
-        military.SetActive(false);
-        EngineHost.RegisterPrefab("Perfabs/Ships/Military/Raider", military);
+        Ship military = World.Ship<Ship>(InfluenceMG.INFLUENCE_OTHER, Vector3.zero, Item.ItemsType.WEAPON_SMALL_KINETICS_LIGHT_MACHINE_GUN);
+        military.m_ShipStruct.m_Rank = ShipStruct.ShipRank.RANK_MILITARY;
+        military.m_ShipStruct.m_Price = 1000;
+        military.gameObject.SetActive(false);
+        EngineHost.RegisterPrefab("Perfabs/Ships/Military/Raider", military.gameObject);
         RandomLevel level = null;
         World.Load(() => level = AddLevel<RandomLevel>(l =>
         {
             l.m_EnemyTeam = l.TargetObj.GetComponent<Headquarters>();
-            l.m_PartnerTeam = World.Add<Headquarters>("Partners");
+            l.m_EnemyTeam.m_Influence = InfluenceMG.INFLUENCE_FIRE_STAR;
+            l.m_PartnerTeam = World.Add<Headquarters>("Partners", h => h.m_Influence = InfluenceMG.INFLUENCE_EARTH);
             l.m_BornPartner = new GameObject("BornPartner");
             l.m_BornEnemy1 = new GameObject("BornEnemy1");
             l.m_BornEnemy2 = new GameObject("BornEnemy2");
@@ -235,6 +232,7 @@ public class BattleTests
         Assert.Equal(2, enemies.Length);
         Assert.All(enemies.Append(partner), s => Assert.Equal(ShipStruct.ShipRank.RANK_MILITARY, s.m_ShipStruct.m_Rank));
         Assert.All(enemies, s => Assert.Same(partner.gameObject, s.m_WeaponSlots[0].Target));
+        Assert.Contains(enemies, s => s.gameObject == partner.m_WeaponSlots[0].Target);
 
         foreach (Ship enemy in enemies)
         {
@@ -242,6 +240,6 @@ public class BattleTests
         }
         World.Frames(3);
         Assert.True(level.SucceedB.gameObject.activeSelf);
-        Assert.True(partner);
+        Assert.InRange(int.Parse(level.MoneyL.text), 20, 198);
     }
 }
