@@ -56,7 +56,8 @@ public class ShipSwitchItem : MonoBehaviour {
 		m_Panel.m_ShipSwitcherExpandB.SetActive(true);
         m_Panel.m_ShipSwitcherReduceB.SetActive(false);
         m_Panel.gameObject.SetActive(false);
-		Player.Instance.SelectShip = Index;
+		// Looked up again, since cutting a stone shifts the ships after it.
+		Player.Instance.SelectShip = Player.Instance.m_Ships.IndexOf(m_Ship);
     }
 
     public void OnStoneCutting()

@@ -18,7 +18,7 @@ public class ShipSwitchPanel : MonoBehaviour {
 			lObject.transform.localScale = new Vector3(1,1,1);
 			ShipSwitchItem lItem = lObject.GetComponent<ShipSwitchItem>();
 			lItem.Ship = lShip;
-			// Index is the ship's position in Player.Instance.m_Ships and is passed to SelectShip.
+			// Index is the ship's position in Player.Instance.m_Ships when the list is built.
 			lItem.Index = i;
 			lItem.m_Panel = this;
         }

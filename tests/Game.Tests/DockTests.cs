@@ -47,9 +47,7 @@ public class DockTests
         Player.Instance.m_DriveLevel = Driver.DriveLevel.LEVEL_D;
         items[1].m_Select.onClick.Invoke();
         Assert.Equal(1, Player.Instance.SelectShip);
-        Assert.False(panel.gameObject.activeSelf);
-        Assert.True(panel.m_ShipSwitcherExpandB.activeSelf);
-        Assert.False(panel.m_ShipSwitcherReduceB.activeSelf);
+        Assert.True(!panel.gameObject.activeSelf && panel.m_ShipSwitcherExpandB.activeSelf && !panel.m_ShipSwitcherReduceB.activeSelf);
 
         panel.gameObject.SetActive(true);
         items[0].m_StoneCutting.onClick.Invoke();
@@ -58,6 +56,8 @@ public class DockTests
         Assert.Equal(39, Player.Instance.Items[Item.ItemsType.MATERIAL_ORE_FE].m_Number);
         Assert.Equal(13, Player.Instance.Items[Item.ItemsType.MATERIAL_ORE_AG].m_Number);
         Assert.True(panel.m_DingSound.isPlaying);
+        items[1].m_Select.onClick.Invoke();
+        Assert.IsType<First>(Player.Instance.GetCurrentShip());
         World.Frames(60);
         Assert.False(items[0]);
         Assert.Equal(new[] { "切出\"铁矿x39\"", "切出\"银矿x13\"" }, World.Messages.Skip(1));
