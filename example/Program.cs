@@ -109,6 +109,7 @@ public static class Prefabs
         go.layer = LayerMask.NameToLayer("Ship");
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<CircleCollider2D>();
+        go.AddComponent<SpriteRenderer>();
         First first = go.AddComponent<First>();
         first.m_ShipStruct.m_Name = "First";
         first.m_ShipStruct.Description = "新手的第一艘船。";

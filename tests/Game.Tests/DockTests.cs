@@ -10,7 +10,6 @@ public class DockTests
     public void DockListsOwnedShipsSelectsByLicenceAndCutsStones()
     {
         World.Reset();
-        Prefabs.RegisterFirst().AddComponent<SpriteRenderer>();
         MiningTests.RegisterStones();
         Resources.Load<GameObject>("Perfabs/Stones/Level2/Big").AddComponent<SpriteRenderer>();
         File.WriteAllText(Path.Combine(World.SaveFolder, "Player"), "{\"Ships\":[" + MiningTests.BIG_STONE
