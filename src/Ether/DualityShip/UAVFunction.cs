@@ -53,7 +53,6 @@ namespace Ether.DualityShip
 
         public override void Start()
         {
-            m_HP = 111f;
             base.Start();
         }
         // Update is called once per frame
