@@ -17,6 +17,7 @@ public class WeaponKindTests
     static Ship Armed(Item.ItemsType weapon, params Item.ItemsType[] more)
     {
         World.Load();
+        Player.Instance.m_Ships[0].gameObject.SetActive(false);
         Ship ship = World.Ship<Ship>(INFLUENCE_PLAYER, new Vector3(20, 0, 0), more.Prepend(weapon).ToArray());
         ship.ShotVelocityMutiple = 100;
         ship.m_ShipStruct.m_ElectricIncrement = 0;
