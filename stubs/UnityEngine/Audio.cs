@@ -42,13 +42,12 @@ namespace UnityEngine
     {
         [NonSerialized] bool m_Playing;
         [NonSerialized] float m_Time;
-        [NonSerialized] List<float> m_OneShots = new List<float>();
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public float time { get { return m_Time; } set { m_Time = value; } }
-        public bool isPlaying => m_Playing || m_OneShots.Count > 0;
+        public bool isPlaying => m_Playing;
 
         public void Play()
         {
@@ -68,15 +67,6 @@ namespace UnityEngine
         {
             m_Playing = false;
             m_Time = 0f;
-            m_OneShots.Clear();
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (clip != null && isActiveAndEnabled)
-            {
-                m_OneShots.Add(clip.length);
-            }
         }
 
         // Playing time runs in real time; a clip that ends stops the source unless it loops.
@@ -86,14 +76,6 @@ namespace UnityEngine
             {
                 Stop();
                 return;
-            }
-            for (int i = m_OneShots.Count - 1; i >= 0; i--)
-            {
-                m_OneShots[i] -= unscaledDeltaTime;
-                if (m_OneShots[i] <= 0f)
-                {
-                    m_OneShots.RemoveAt(i);
-                }
             }
             if (!m_Playing)
             {

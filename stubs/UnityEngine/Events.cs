@@ -14,8 +14,6 @@ namespace UnityEngine.Events
     {
         readonly List<Delegate> m_Calls = new List<Delegate>();
 
-        public void RemoveAllListeners() => m_Calls.Clear();
-
         internal void Add(Delegate call)
         {
             if (call != null)

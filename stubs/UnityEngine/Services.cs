@@ -45,13 +45,9 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1, Mouse2
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     // Reads the input state that the host sets (EngineHost.SetKey, SetMouse, SetTouches, SetScrollDelta).
@@ -69,7 +65,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_Keys.Contains(key) && !s_LastKeys.Contains(key);
-        public static bool GetMouseButton(int button) => button == 0 && s_Mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && s_Mouse && !s_LastMouse;
         public static Touch GetTouch(int index) => s_Touches[index];
 
