@@ -9,7 +9,7 @@ public class SaveTests
     /// <summary>
     /// A new run of the game: the save files kept, everything else made anew, the scene loaded.
     /// </summary>
-    public static void Restart()
+    internal static void Restart()
     {
         Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
         foreach (string file in Directory.GetFiles(World.SaveFolder))
@@ -24,7 +24,7 @@ public class SaveTests
         World.Load();
     }
 
-    public static string Warnings(Action action)
+    internal static string Warnings(Action action)
     {
         TextWriter error = Console.Error;
         StringWriter warnings = new StringWriter();
