@@ -71,7 +71,7 @@ public class Shild : Feature
         {
             return 1;
         }
-        Ship ship = FindShip();
+        Ship ship = UtilsGame.FindShip(m_Slot);
         if (!ship || ship.m_ShipStruct == null)
         {
             return 1;
@@ -84,24 +84,5 @@ public class Shild : Feature
             Energy = m_Energy + recover;
         }
         return 1;
-    }
-
-    private Ship FindShip()
-    {
-        if (!m_Slot)
-        {
-            return null;
-        }
-        Transform parent = m_Slot.transform;
-        while (parent)
-        {
-            Ship ship = parent.GetComponent<Ship>();
-            if (ship)
-            {
-                return ship;
-            }
-            parent = parent.parent;
-        }
-        return null;
     }
 }
