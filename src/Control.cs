@@ -186,6 +186,18 @@ public class Control : MonoBehaviour
         ControlShp.fireByWeaponGourp(n);
     }
 
+    /// <summary>
+    /// Launches the ship's skill, for the fight scene's skill button; the ship keeps its cooldown.
+    /// </summary>
+    public void LaunchSkill()
+    {
+        if (!IsDriving())
+        {
+            return;
+        }
+        ControlShp.LaunchSkill();
+    }
+
     public void SetFreeCamera(bool isFree)
     {
         m_IsFreeCamera = isFree;

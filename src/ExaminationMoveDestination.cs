@@ -7,6 +7,11 @@ class ExaminationMoveDestination : MonoBehaviour
     public GameObject m_CheckObj;
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        // Only a running exam finishes; a lost one stays lost.
+        if (!m_Boss.m_Start)
+        {
+            return;
+        }
         // When no check object is set, any collider reaching the destination finishes the exam.
         if (m_CheckObj == null)
         {

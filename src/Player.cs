@@ -187,7 +187,7 @@ public class Player
 
         m_Ships.Remove(ship);
     
-        if(selectShip)
+        if(selectShip && selectShip != ship)
         {
             for (int i = 0; i < m_Ships.Count; i++)
             {

@@ -221,7 +221,7 @@ public class Ship : MonoBehaviour
 
     /// <summary>
     /// {"Kind": class name, "Name": m_ShipStruct.m_Name, "Weapons": item name per slot, "" for
-    /// an empty slot}.
+    /// an empty slot, "Groups": weapon group per slot}.
     /// </summary>
     public virtual JsonData save()
     {
@@ -232,8 +232,11 @@ public class Ship : MonoBehaviour
 
         JsonData weapons = new JsonData();
         weapons.SetJsonType(JsonType.Array);
+        JsonData groups = new JsonData();
+        groups.SetJsonType(JsonType.Array);
         foreach (WeaponSlot slot in m_WeaponSlots)
         {
+            groups.Add((object)slot != null ? slot.WeaponGroup : 1);
             // Not a Unity null check: the player's ship lost in battle is destroyed, and is saved
             // again when the scene is left, with what its slots still hold.
             if ((object)slot != null && slot.m_Weapon != null)
@@ -246,12 +249,13 @@ public class Ship : MonoBehaviour
             }
         }
         json["Weapons"] = weapons;
+        json["Groups"] = groups;
         return json;
     }
 
     /// <summary>
     /// Mounts the saved weapons slot by slot; a slot saved empty is emptied. An unknown weapon name
-    /// is skipped with a warning. False when json is no ship.
+    /// is skipped with a warning. Saved groups are set back. False when json is no ship.
     /// </summary>
     public virtual bool load(JsonData json)
     {
@@ -291,6 +295,18 @@ public class Ship : MonoBehaviour
                 continue;
             }
             slot.switchWeapon(weapon, true);
+        }
+
+        if (dictionary.ContainsKey("Groups") && dictionary["Groups"].IsArray)
+        {
+            IList<JsonData> groups = dictionary["Groups"].ValueAsArray();
+            for (int i = 0; i < groups.Count && i < m_WeaponSlots.Count; i++)
+            {
+                if (m_WeaponSlots[i] && groups[i] != null && groups[i].IsInt)
+                {
+                    m_WeaponSlots[i].WeaponGroup = groups[i].ValueAsInt();
+                }
+            }
         }
         return true;
     }

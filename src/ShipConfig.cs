@@ -53,7 +53,7 @@ public class ShipConfig : MonoBehaviour {
 
 	public void onSaveClicked()
 	{
-		
+		Player.Instance.save();
 	}
 
     public void OnTestClicked()

@@ -159,6 +159,9 @@ public class ExamTests
                 UnityEngine.Object.Destroy(exam.m_ProtectedObject);
             }
             World.Frames(path == 0 ? 35 : 2);
+            // The ship drifting into the destination after the loss passes nothing.
+            exam.m_Destination.SendMessage("OnTriggerEnter2D", Cockpit.Control.ControlShp.GetComponent<Collider2D>());
+            World.Frames(1);
             ExamRoom.AssertLost(exam);
             Assert.False(File.Exists(Path.Combine(World.SaveFolder, "Player")));
         }

@@ -89,5 +89,11 @@ public class ShipConfigTests
         Assert.False(items[2].m_Perview.gameObject.activeSelf);
         items[2].OnGroupChanged(2);
         Assert.Equal("2", items[2].m_GroupT.text);
+
+        // Saved groups come back when the scene is loaded again.
+        config.onSaveClicked();
+        World.Load(() => config = BuildDock());
+        Player.Instance.SelectShip = 0;
+        Assert.Equal(3, config.m_Ship.m_WeaponSlots[1].WeaponGroup);
     }
 }

@@ -25,11 +25,12 @@ public class ShipSkillTests
     {
         World.Reset();
         First ship = null;
+        Control control = null;
         SkillIcon icon = null;
         World.Load(() =>
         {
             ship = NewFirst(InfluenceMG.INFLUENCE_PLAYER, Vector3.zero);
-            Control control = World.Add<Control>("Control", c => c.ControlShp = ship);
+            control = World.Add<Control>("Control", c => c.ControlShp = ship);
             icon = World.Add<SkillIcon>("SkillIcon", s =>
             {
                 s.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(40, 100);
@@ -42,7 +43,12 @@ public class ShipSkillTests
         RectTransform mask = icon.CoolingMask.GetComponent<RectTransform>();
         Assert.Equal(0, mask.sizeDelta.y);
 
-        Assert.True(ship.LaunchSkill());
+        // The skill button: a disabled control launches nothing.
+        control.enabled = false;
+        control.LaunchSkill();
+        Assert.Equal(1, ship.VelocityMutiple, 3);
+        control.enabled = true;
+        control.LaunchSkill();
         Assert.False(ship.LaunchSkill());
         Assert.Equal(2.3f, ship.VelocityMutiple, 3);
         Assert.True(ship.AdditionalEngine1.activeSelf && ship.m_AdditionalWeaponSlotLeft.GetComponent<WeaponSlot>().m_FireLicense);

@@ -49,7 +49,9 @@ public class ShopSellTests
         Assert.InRange(100 - ore.Item.m_Number - first, 12, 40);
 
         int money = Player.Instance.Money;
+        Player.Instance.SelectShip = 0;
         ship.OnSellClicked();
+        Assert.Equal(-1, Player.Instance.SelectShip);
         shop.OnSellClicked(false);
         World.Frames(1);
         Assert.Empty(ShopScene.Entries<SellItemItem>(shop.m_MaterialShopPanel));
