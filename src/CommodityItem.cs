@@ -114,6 +114,9 @@ public class CommodityItem : CommodityBase {
 
 	protected override void showDescritionPanel() {
 		base.showDescritionPanel();
+		if (this.m_DescriptionPanel == null) {
+			return;
+		}
 		// Non-weapon items pass null here, since the cast yields null.
 		this.m_DescriptionPanel.GetComponent<WeaponDescriptionPanel>().PerviewWeapon = this.m_CommodityItem as Weapon;
 	}

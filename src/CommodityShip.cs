@@ -86,6 +86,9 @@ public class CommodityShip : CommodityBase {
 
 	protected override void showDescritionPanel() {
 		base.showDescritionPanel();
+		if (this.m_DescriptionPanel == null) {
+			return;
+		}
 		this.m_DescriptionPanel.GetComponent<ShipDescriptionPanel>().Ship = this.m_CommodityShip;
 	}
 }

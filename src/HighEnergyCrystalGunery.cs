@@ -164,10 +164,11 @@ public class HighEnergyCrystalGunery : Ship
 
     /// <summary>
     /// Runs if the bullet explodes while still charging. The Electric already spent is not
-    /// refunded, and m_ChargeEnergy is cleared by the next Update.
+    /// refunded, and m_ChargeEnergy is cleared here, so a new bullet starts from nothing.
     /// </summary>
     private void OnCurrentBulletBoom()
     {
+        m_ChargeEnergy = 0;
         m_CurrentBullet.OnBoomCallback = null;
         m_CurrentBullet.Death = true;
         m_CurrentBullet.gameObject.SetActive(false);

@@ -43,7 +43,7 @@ internal class Laser : Weapon
 
     public override void Init(Ship ship, WeaponSlot slot)
     {
-        base.Init(ship, Slot);
+        base.Init(ship, slot);
         // ShutVelocity is reused as the hold time: fading starts only after this long without a
         // Fire call.
         m_Attenuation = ShutVelocity;

@@ -151,7 +151,7 @@ public class Level : MonoBehaviour
         }
 
         // 玩家被摧毁
-        if (m_Control.ControlShp == null)
+        else if (m_Control.ControlShp == null)
         {
             OnLose();
         }

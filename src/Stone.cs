@@ -112,7 +112,9 @@ public class Stone : Ship
         {
             GetComponent<Rigidbody2D>().mass = m_Mass;
         }
-        // The range must match the level before InitScale, since scale is relative to it.
+        // Awake already scaled the structure by the rolled mass; that scale is undone first. The
+        // range must match the level before InitScale, since scale is relative to it.
+        m_ShipStruct.StructurePointMax /= transform.localScale.x;
         InitMassRange();
         InitScale();
 

@@ -65,7 +65,7 @@ public class Tank : Ship {
         SoundsPool.get().PlaySound(SoundPath,  transform.position, 100);
         
         // The cost is taken only after a successful launch.
-        m_ShipStruct.StructurePoint -= 200;
+        m_ShipStruct.StructurePoint -= StructExpand;
         m_ShipStruct.Electric -= 200;
 
         return true;

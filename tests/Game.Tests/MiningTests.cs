@@ -88,6 +88,7 @@ public class MiningTests
         Assert.Equal(World.GetField<float>(big, "m_Mass"), World.GetField<float>(loaded, "m_Mass"));
         Assert.Equal((int)(big.m_Purity * World.GetField<float>(big, "m_Mass")), loaded.m_ShipStruct.m_Price);
         Assert.Equal(big.transform.localScale, loaded.transform.localScale);
+        Assert.Equal(big.m_ShipStruct.StructurePointMax, loaded.m_ShipStruct.StructurePointMax, 3);
     }
 
     [Fact]

@@ -122,7 +122,7 @@ public class ShipSkillTests
         tank.m_ShipStruct.StructurePoint = 400;
         Assert.All(new Ship[] { byteShip, fall, rider, cat, tank }, s => Assert.True(s.LaunchSkill()));
         Assert.Equal(20, Object.FindObjectsOfType<Bullet>().Length);
-        Assert.Equal(200, tank.m_ShipStruct.StructurePoint);
+        Assert.Equal(250, tank.m_ShipStruct.StructurePoint);
         Assert.Equal(300, tank.m_ShipStruct.Electric);
         Assert.Equal(1.65f, byteShip.ShotVelocityMutiple, 3);
         Assert.Equal(2, fall.ShotVelocityMutiple, 3);

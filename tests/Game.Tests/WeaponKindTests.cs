@@ -170,4 +170,37 @@ public class WeaponKindTests
         Assert.Equal(electric + 150, carrier.m_ShipStruct.Electric);
         Assert.Equal(loaded + 1, saber.m_LoadingCount);
     }
+
+    [Fact]
+    public void DroneMissilesWaitUntilTheTargetIsFartherThanAThirdOfTheirRange()
+    {
+        World.Reset();
+        World.RegisterFlyItem<MissileFunction>(BULLET + "Viper-S");
+        GameObject perfab = World.RegisterFlyItem<UAVFunction>(BULLET + "UAV/Jeremy");
+        WeaponSlot launcher = Prefabs.AddSlot(perfab, "WeaponSlot", true);
+        launcher.m_DefaultWeapon = WEAPON_SMALL_MISSILE_VIPER_S;
+        perfab.GetComponent<UAVFunction>().m_SlotOfUVA = launcher;
+        Ship carrier = Armed(WEAPON_MIDDLE_UAV_JEREMY);
+        Ship enemy = World.Ship<Ship>(INFLUENCE_FIRE_STAR, new Vector3(20, 6, 0));
+        carrier.m_ShipStruct.VelocityMax = enemy.m_ShipStruct.VelocityMax = 0;
+
+        UAVFunction drone = null;
+        for (int i = 0; i < 600 && !drone; i++)
+        {
+            World.Frames(1);
+            drone = Object.FindObjectOfType<UAVFunction>();
+        }
+        for (int i = 0; i < 120; i++)
+        {
+            enemy.transform.position = drone.transform.position + new Vector3(0, 3, 0);
+            World.Frames(1);
+        }
+        Assert.Equal(1, drone.m_AmmoCapacity);
+        Assert.Empty(Flying<MissileFunction>("Viper-S"));
+
+        enemy.transform.position = drone.transform.position + new Vector3(0, 10, 0);
+        World.Frames(30);
+        Assert.Equal(0, drone.m_AmmoCapacity);
+        Assert.Single(Flying<MissileFunction>("Viper-S"));
+    }
 }

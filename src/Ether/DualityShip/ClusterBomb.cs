@@ -38,11 +38,11 @@ namespace Ether.DualityShip
                 FlyItem item = GameObject.Instantiate(m_SubFlyItem).GetComponent<FlyItem>();
                 if (item)
                 {
-                    // With 3 sub-items, c is 0, 1/3 and 2/3, giving angles of -20, about -6.7 and
-                    // 6.7 degrees. Offsets are -1, 0 and 1 steps because 3 / 2 is 1 in integer
+                    // With 3 sub-items, c is 1/6, 1/2 and 5/6, giving angles of about -13.3, 0 and
+                    // 13.3 degrees. Offsets are -1, 0 and 1 steps because 3 / 2 is 1 in integer
                     // division. Each sub-item gets 1.4x speed, the remaining Life and a third of
                     // the damage.
-                    float c = (float)i / m_SubFlyNumber;
+                    float c = (i + 0.5f) / m_SubFlyNumber;
                     item.InitParameter(transform.position + offect * (i - m_SubFlyNumber / 2), Quaternion.AngleAxis(c * 40 - 20, new Vector3(0, 0, 1)) * FlyDirection, FlyVelocity * 1.4f, Life, Damage / m_SubFlyNumber, "null", WeaponType, ship,null);
                 }
             }

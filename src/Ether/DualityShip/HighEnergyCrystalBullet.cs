@@ -55,6 +55,7 @@ namespace Ether.DualityShip
                 if (m_BoomTimeCount > 0.5f)
                 {
                     m_BoomTimeCount = 0;
+                    m_Boom = false;
                     this.enabled = false;
                     if (!BulletPool.Instance.Recycle(this.gameObject))
                     {

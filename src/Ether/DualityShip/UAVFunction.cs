@@ -74,6 +74,7 @@ namespace Ether.DualityShip
             }
             GameObject target = Target;
             float velocity = FlyVelocity;
+            bool launch = true;
             switch (m_State)
             {
                 case State.STATE_PROTECTED: //保护状态
@@ -105,7 +106,7 @@ namespace Ether.DualityShip
                 {
                     // Missiles may fire only when the target is farther than a third of their
                     // range.
-                    bool launch = missile.ShutRange / 3 < mag;
+                    launch = missile.ShutRange / 3 < mag;
                     this.m_SlotOfUVA.m_FireLicense = launch;
                     missile.m_Target = m_Target;
                 }
@@ -161,7 +162,7 @@ namespace Ether.DualityShip
             Life -= fDeltaV.magnitude;
             transform.position += fDeltaV;
             if(m_SlotOfUVA)
-                m_SlotOfUVA.m_FireLicense = m_AmmoCapacity>0;
+                m_SlotOfUVA.m_FireLicense = m_AmmoCapacity>0 && launch;
         }
 
         public void FixedUpdate()
