@@ -66,7 +66,7 @@ public class Tank : Ship {
         
         // The cost is taken only after a successful launch.
         m_ShipStruct.StructurePoint -= StructExpand;
-        m_ShipStruct.Electric -= 200;
+        m_ShipStruct.Electric -= ElectricExpand;
 
         return true;
     }

@@ -107,7 +107,6 @@ namespace Ether.DualityShip
                     // Missiles may fire only when the target is farther than a third of their
                     // range.
                     launch = missile.ShutRange / 3 < mag;
-                    this.m_SlotOfUVA.m_FireLicense = launch;
                     missile.m_Target = m_Target;
                 }
 
