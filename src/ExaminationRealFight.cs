@@ -78,7 +78,7 @@ public class ExaminationRealFight : Examination
         }
 
         // 玩家被摧毁
-        if (m_Control.ControlShp == null)
+        else if (m_Control.ControlShp == null)
         {
             OnLose();
         }

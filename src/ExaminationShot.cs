@@ -58,7 +58,7 @@ public class ExaminationShot : Examination
         }
 
         // 玩家被摧毁
-        if (m_Control.ControlShp == null)
+        else if (m_Control.ControlShp == null)
         {
             OnLose();
         }
