@@ -230,7 +230,7 @@ public class Stone : Ship
                         {
                             Vector3 direction = new Vector3(Random.Range(0f, 1f), Random.Range(0f, 1f), 0);
                             direction = direction.normalized;
-                            stone.transform.position = this.transform.position;
+                            stone.transform.position = this.transform.position + direction;
                         }
                     }
                 }

@@ -113,6 +113,6 @@ public class MiningTests
         Assert.Equal(19, chunks.Count(c => c.m_Kind == "MATERIAL_ORE_FE"));
         Assert.Equal(6, chunks.Count(c => c.m_Kind == "MATERIAL_ORE_AG"));
         Assert.Equal(25, chunks.Length);
-        Assert.All(chunks, c => Assert.Equal(new Vector3(3, 4, 0), c.transform.position));
+        Assert.All(chunks, c => Assert.Equal(1, (c.transform.position - new Vector3(3, 4, 0)).magnitude, 3));
     }
 }
