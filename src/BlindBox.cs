@@ -23,8 +23,8 @@ public class BlindBox : MonoBehaviour {
 		// Money is charged only when an item is drawn; a null draw costs nothing and leaves the
 		// shown item unchanged.
 		Item item = ItemFactory.Instance.createRandomItem();
-		this.m_GetItem.Item = item;
 		if (item != null) {
+			this.m_GetItem.Item = item;
 			Player.Instance.Money -= 998;
 			Player.Instance.addItem(item.m_Type, 1);
 			MessageShow.Instance.Messaage("惊喜大盲盒：获得\"" + item.Name + "\"一个");
