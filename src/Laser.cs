@@ -47,9 +47,9 @@ internal class Laser : Weapon
         // ShutVelocity is reused as the hold time: fading starts only after this long without a
         // Fire call.
         m_Attenuation = ShutVelocity;
-        UnityEngine.GameObject gameObject = new UnityEngine.GameObject();
-        gameObject.name = "Laser";
-        m_Laser = gameObject.AddComponent<LineRenderer>();
+        UnityEngine.GameObject laserObject = new UnityEngine.GameObject();
+        laserObject.name = "Laser";
+        m_Laser = laserObject.AddComponent<LineRenderer>();
         Vector3[] positions = new Vector3[2];
         m_Laser.SetPositions(positions);
         m_Laser.numCapVertices = 3;
@@ -65,17 +65,17 @@ internal class Laser : Weapon
         m_Laser.material.color = new Vector4(1f, 1f, 1f, 1f);
         m_Laser.sortingLayerName = "Item";
         m_LaserDuration = UnityEngine.Object.Instantiate(Resources.Load<AudioSource>("Perfabs/Audio/LaserDuration")).GetComponent<AudioSource>();
-        if ((bool)m_LaserDuration)
+        if (m_LaserDuration)
         {
             m_LaserDuration.transform.SetParent(m_Laser.transform);
             m_LaserDuration.loop = true;
         }
         // The effect path is read here, so subclasses must set m_BoomEndEffect in their
         // constructor.
-        UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load<UnityEngine.GameObject>(m_BoomEndEffect));
-        if ((bool)gameObject2)
+        UnityEngine.GameObject boomEndObject = UnityEngine.Object.Instantiate(Resources.Load<UnityEngine.GameObject>(m_BoomEndEffect));
+        if (boomEndObject)
         {
-            m_LaserBoomEndObj = gameObject2.GetComponent<ParticleSystem>();
+            m_LaserBoomEndObj = boomEndObject.GetComponent<ParticleSystem>();
             m_LaserBoomEndObj.transform.SetParent(m_Laser.transform);
             m_LaserBoomEndObj.transform.localScale = new Vector3(1f, 1f, 1f);
             m_LaserBoomEndObj.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -84,12 +84,12 @@ internal class Laser : Weapon
 
     public override FlyItem Fire(UnityEngine.GameObject ship, WeaponSlot slot, UnityEngine.Vector3 position, UnityEngine.Vector3 direction)
     {
-        Ship component = ship.GetComponent<Ship>();
-        if (component.m_ShipStruct.Electric < m_EnergyConsumption)
+        Ship owner = ship.GetComponent<Ship>();
+        if (owner.m_ShipStruct.Electric < m_EnergyConsumption)
         {
             return null;
         }
-        component.m_ShipStruct.Electric -= m_EnergyConsumption;
+        owner.m_ShipStruct.Electric -= m_EnergyConsumption;
         m_Laser.gameObject.transform.SetParent(slot.EmiterObject.transform, worldPositionStays: false);
         // Inverting the slot scale cancels the slot's scaling of the beam's length and width.
         m_Laser.transform.localScale = new Vector3(1f / slot.transform.localScale.x, 1f / slot.transform.localScale.y, 1f / slot.transform.localScale.z);
@@ -99,24 +99,23 @@ internal class Laser : Weapon
         int mask = LayerMask.GetMask("Ship") | LayerMask.GetMask("Shild") | LayerMask.GetMask("Missile");
         // Physics2D.RaycastAll returns hits sorted by distance. Only the first hit passing the
         // check below takes damage and ends the beam; farther hits get none.
-        RaycastHit2D[] array = Physics2D.RaycastAll(slot.transform.position, direction, distance, mask);
-        bool flag = false;
-        RaycastHit2D[] array2 = array;
-        foreach (RaycastHit2D raycastHit2D in array2)
+        RaycastHit2D[] hits = Physics2D.RaycastAll(slot.transform.position, direction, distance, mask);
+        bool hitFound = false;
+        foreach (RaycastHit2D hit in hits)
         {
-            if ((bool)raycastHit2D && (UtilsGame.IsOfShips(component, raycastHit2D.collider.gameObject) || (UnityEngine.Object)raycastHit2D.collider.gameObject.GetComponent<MissileFunction>() != (UnityEngine.Object)null))
+            if (hit && (UtilsGame.IsOfShips(owner, hit.collider.gameObject) || hit.collider.gameObject.GetComponent<MissileFunction>() != null))
             {
-                flag = true;
+                hitFound = true;
                 // The beam is cut at the hit point. With no valid hit it keeps the full ShutRange.
-                distance = (new Vector3(raycastHit2D.point.x, raycastHit2D.point.y) - m_Laser.transform.position).magnitude;
+                distance = (new Vector3(hit.point.x, hit.point.y) - m_Laser.transform.position).magnitude;
                 // Damage is dealt per Fire call, not per second, so the damage rate follows how
                 // often Fire is called.
-                FlyItem.CalcDamage(raycastHit2D.collider, ship, Damage, m_DamageType);
+                FlyItem.CalcDamage(hit.collider, ship, Damage, m_DamageType);
                 if (!m_LaserBoomEndObj)
                 {
                     break;
                 }
-                m_LaserBoomEndObj.transform.position = raycastHit2D.point;
+                m_LaserBoomEndObj.transform.position = hit.point;
                 if (!m_LaserBoomEndObj.isPlaying)
                 {
                     m_LaserBoomEndObj.Play();
@@ -126,7 +125,7 @@ internal class Laser : Weapon
             }
         }
         // The impact effect stops on the first call that finds no target.
-        if (!flag && (bool)m_LaserBoomEndObj && m_LaserBoomEndObj.isPlaying)
+        if (!hitFound && m_LaserBoomEndObj && m_LaserBoomEndObj.isPlaying)
         {
             m_LaserBoomEndObj.Stop();
         }
@@ -135,7 +134,7 @@ internal class Laser : Weapon
         // every call.
         if (m_IsBilibili == 0f)
         {
-            PlayFireSound(component, position);
+            PlayFireSound(owner, position);
             m_LaserDuration.loop = true;
             m_LaserDuration.Play();
         }
