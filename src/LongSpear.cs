@@ -35,9 +35,8 @@ internal class LongSpear : Weapon
         Slot = slot;
         FlyItem result = base.Fire(ship, slot, position, direction);
         Bullet bullet = result as Bullet;
-        // The bool cast is false for a null or non-Bullet result, so only a real bullet gets the
-        // flag.
-        if ((bool)bullet)
+        // The check is false for a null or non-Bullet result, so only a real bullet gets the flag.
+        if (bullet)
         {
             bullet.m_Pierce = true;
         }

@@ -13,7 +13,7 @@ public class Railgun : Weapon
     {
         get
         {
-            if ((bool)m_Ship)
+            if (m_Ship)
             {
                 return Mathf.Clamp(m_Ship.m_ShipStruct.m_ElectricPower / m_Power, 0f, 1f) * m_ShutRange * m_ShotRangeMultiply;
             }
@@ -36,10 +36,10 @@ public class Railgun : Weapon
         Slot = slot;
         // A shot costs 30% of m_Power, never more than the ship's power output. Electric must be
         // strictly above the cost, so an exact amount does not fire.
-        float num = Mathf.Min(m_Ship.m_ShipStruct.m_ElectricPower, m_Power * 0.3f);
-        if (m_Ship.m_ShipStruct.Electric > num)
+        float cost = Mathf.Min(m_Ship.m_ShipStruct.m_ElectricPower, m_Power * 0.3f);
+        if (m_Ship.m_ShipStruct.Electric > cost)
         {
-            m_Ship.m_ShipStruct.Electric -= num;
+            m_Ship.m_ShipStruct.Electric -= cost;
             return base.Fire(ship, slot, position, direction);
         }
         return null;

@@ -35,7 +35,7 @@ internal class ShortSpear : Weapon
         Slot = slot;
         FlyItem result = base.Fire(ship, slot, position, direction);
         Bullet bullet = result as Bullet;
-        if ((bool)bullet)
+        if (bullet)
         {
             bullet.m_Pierce = true;
         }
