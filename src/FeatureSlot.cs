@@ -61,7 +61,7 @@ public class FeatureSlot : Slot {
 
         //如果是主武器，继承船的影响力。
 
-        Ship ship = ((Ship)transform.parent.GetComponent<Ship>());
+        Ship ship = transform.parent.GetComponent<Ship>();
         if (ship)
         {
             m_Feature.m_Influence = ship.m_ShipStruct.m_Influence;

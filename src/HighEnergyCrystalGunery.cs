@@ -75,7 +75,7 @@ public class HighEnergyCrystalGunery : Ship
         // While charging, the bullet follows the charge point.
         if (m_CurrentBullet)
         {
-            (m_CurrentBullet as Component).transform.position = m_ChargePoint.transform.position;
+            m_CurrentBullet.transform.position = m_ChargePoint.transform.position;
         }
     }
 
@@ -106,7 +106,7 @@ public class HighEnergyCrystalGunery : Ship
 
         if (m_CurrentBullet == null && m_ShipStruct.Electric > 300)
         {
-            m_CurrentBullet = Instantiate(m_HighEnergyCrystalBullet) as HighEnergyCrystalBullet;
+            m_CurrentBullet = Instantiate(m_HighEnergyCrystalBullet);
             m_CurrentBullet.m_IsEmit = false;
             m_CurrentBullet.Ship = gameObject;
             m_CurrentBullet.OnBoomCallback = OnCurrentBulletBoom;

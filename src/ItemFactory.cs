@@ -118,7 +118,7 @@ class ItemFactory
     public void register<T>() where T : new()
     {
         // Builds one T immediately to read its type name.
-        m_ItemObjs.Add(new ItemObject<T>() as ItemObjectBase);
+        m_ItemObjs.Add(new ItemObject<T>());
     }
 
     // 创建某一类物品

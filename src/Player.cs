@@ -335,7 +335,7 @@ public class Player
         // With no save file, the player starts with only the default first ship.
         if (!File.Exists(ConfigPath))
         {
-            GameObject go = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Perfabs/Ships/Common/First"));
+            GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Perfabs/Ships/Common/First"));
             Ship ship = go.GetComponent<Ship>();
             m_Ships.Add(ship);
             return;
@@ -457,7 +457,7 @@ public class Player
             foreach (KeyValuePair<string, JsonData> item in json["Items"].ValueAsObject())
             {
                 string str_item = item.Key;
-                int num = (int)item.Value.ValueAsInt();
+                int num = item.Value.ValueAsInt();
                 Item it = ItemFactory.Instance.createItem(str_item);
                 if (it != null)
                 {

@@ -89,7 +89,7 @@ public class ShildFunction : MonoBehaviour {
     }
    public void OnExplosion()
     {
-        GameObject go = GameObject.Instantiate(m_ExplosionEffectPerfab) as GameObject;
+        GameObject go = GameObject.Instantiate(m_ExplosionEffectPerfab);
         if (go)
         {
             go.transform.position = transform.position;
