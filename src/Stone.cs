@@ -88,19 +88,19 @@ public class Stone : Ship
         }
 
 
-        IDictionary<string, JsonData> rootDick = rootJson.ValueAsObject();
-        if (rootDick.ContainsKey("Mass"))
+        IDictionary<string, JsonData> rootDict = rootJson.ValueAsObject();
+        if (rootDict.ContainsKey("Mass"))
         {
-            m_Mass = (float)rootDick["Mass"].ValueAsDouble();
+            m_Mass = (float)rootDict["Mass"].ValueAsDouble();
         }
-        if (rootDick.ContainsKey("Purity"))
+        if (rootDict.ContainsKey("Purity"))
         {
-            m_Purity = (float)rootDick["Purity"].ValueAsDouble();
+            m_Purity = (float)rootDict["Purity"].ValueAsDouble();
         }
-        if (rootDick.ContainsKey("ContentScale"))
+        if (rootDict.ContainsKey("ContentScale"))
         {
-            IDictionary<string, JsonData> oreDick = rootDick["ContentScale"].ValueAsObject();
-            foreach (System.Collections.Generic.KeyValuePair<string, JsonData> pair in oreDick)
+            IDictionary<string, JsonData> oreDict = rootDict["ContentScale"].ValueAsObject();
+            foreach (System.Collections.Generic.KeyValuePair<string, JsonData> pair in oreDict)
             {
                 // GetItemType throws on a name that is not registered, and Add throws if the ore
                 // is already listed.
@@ -218,13 +218,13 @@ public class Stone : Ship
                 Item item = ItemFactory.Instance.createItem(pair.Key.ToString());
                 item.m_Number = number;
 
-                GameObject obj = Resources.Load<GameObject>(item.PerfabPath);
-                if (obj)
+                GameObject perfab = Resources.Load<GameObject>(item.PerfabPath);
+                if (perfab)
                 {
                     // One prefab instance is spawned per unit.
                     for (int i = 0; i < number; ++i)
                     {
-                        GameObject stoneobj = Object.Instantiate(obj) as GameObject;
+                        GameObject stoneobj = Object.Instantiate(perfab);
                         Stone stone = stoneobj.GetComponent<Stone>();
                         if (stone)
                         {
