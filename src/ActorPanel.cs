@@ -30,22 +30,22 @@ public class ActorPanel : MonoBehaviour {
         m_DriveLevel.text = Player.Instance.m_DriveLevel.ToString();
 
         m_CharacterL.text = "一个";
-        List<string> shachieve = new List<string>();
-        shachieve.Add("别人都觉得你是一个"); shachieve.Add("时不时"); shachieve.Add("偶尔"); shachieve.Add("有点"); shachieve.Add("时而");
-        var isPutu = false;
+        List<string> slotPhrases = new List<string>();
+        slotPhrases.Add("别人都觉得你是一个"); slotPhrases.Add("时不时"); slotPhrases.Add("偶尔"); slotPhrases.Add("有点"); slotPhrases.Add("时而");
+        var hasTrait = false;
         // The phrase is picked by slot index. For example, [A, null, B] gives 一个别人都觉得你是一个A的,偶尔B的人.
         for (var i = 0; i < Commander.Instance.m_Characters.Length; i++) {
             var c = Commander.Instance.m_Characters[i];
             if (null != c) {
-                if (isPutu)
+                if (hasTrait)
                     m_CharacterL.text += ",";
-                m_CharacterL.text = m_CharacterL.text + shachieve[i] + c.m_Name + "的";
-                isPutu = true;
+                m_CharacterL.text = m_CharacterL.text + slotPhrases[i] + c.m_Name + "的";
+                hasTrait = true;
             }
         }
 
         // With no character set, the text reads 一个普通的人.
-        if (!isPutu) {
+        if (!hasTrait) {
             m_CharacterL.text += "普通的";
         }
         m_CharacterL.text += "人";
