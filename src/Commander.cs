@@ -140,8 +140,7 @@ class Commander
             byte[] bytes = new byte[fileInf.Length];
             fs.Read(bytes, 0, (int)fileInf.Length);
             fs.Close();
-            Encoding enc = Encoding.UTF8;
-            jsontxt = enc.GetString(bytes);
+            jsontxt = Encoding.UTF8.GetString(bytes);
         }
         // An empty file is treated like no save at all.
         if (jsontxt.Length == 0)

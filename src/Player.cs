@@ -345,10 +345,10 @@ public class Player
 
         using (FileStream fstrb = new FileStream(ConfigPath, FileMode.Open, System.IO.FileAccess.Read))
         {
-            var temp = new System.IO.FileInfo(ConfigPath);
-            byte[] data = new byte[temp.Length];
+            var fileInfo = new System.IO.FileInfo(ConfigPath);
+            byte[] data = new byte[fileInfo.Length];
 
-            fstrb.Read(data, 0, (int)temp.Length);
+            fstrb.Read(data, 0, (int)fileInfo.Length);
             fstrb.Close();
             // Read with the default encoding although save writes UTF-8; non-ASCII text may not
             // round-trip.
@@ -457,11 +457,11 @@ public class Player
             foreach (KeyValuePair<string, JsonData> item in json["Items"].ValueAsObject())
             {
                 string str_item = item.Key;
-                int num = item.Value.ValueAsInt();
+                int number = item.Value.ValueAsInt();
                 Item it = ItemFactory.Instance.createItem(str_item);
                 if (it != null)
                 {
-                    it.m_Number = num;
+                    it.m_Number = number;
                     // Unknown item names are logged and skipped instead of stopping the load.
                     m_Items.Add(ItemFactory.Instance.GetItemType(str_item), it);
                 }
