@@ -112,22 +112,22 @@ namespace Ether.DualityShip
 
                 // Turn rate in degrees per second. It is 100 unless the weapon is a UAV with its
                 // own rate.
-                float oblique = 100;
-                bool DontRotaF = false;
+                float turnRate = 100;
+                bool isFightType = false;
                 UAV uav = m_Weapon as UAV;
                 if (uav != null)
                 {
-                    oblique = uav.m_TrunVelocity;
-                    DontRotaF = uav.m_UAVType == UAV.UAVType.TYPE_FIGHT;
+                    turnRate = uav.m_TrunVelocity;
+                    isFightType = uav.m_UAVType == UAV.UAVType.TYPE_FIGHT;
                 }
 
                 // The sign of z tells which side of the flight direction the target lies on. The
                 // drone turns a fixed step toward that side each frame.
                 Vector3 direct = Vector3.Cross(distance, this.FlyDirection);
-                float justB = m_SlotOfUVA.m_Weapon.ShutRange*0.7f;
+                float orbitRange = m_SlotOfUVA.m_Weapon.ShutRange*0.7f;
                 // Fight-type drones within 70% of weapon range steer along the tangent instead,
                 // circling the target. RotaDir picks the orbit direction.
-                if (DontRotaF && mag < justB && m_State == State.STATE_FIGHT)
+                if (isFightType && mag < orbitRange && m_State == State.STATE_FIGHT)
                 {
                     if (RotaDir)
                     {
@@ -141,11 +141,11 @@ namespace Ether.DualityShip
                 }
                 if (direct.z >= 0)
                 {
-                    this.FlyDirection = Quaternion.AngleAxis(oblique * Time.deltaTime, new Vector3(0, 0, -1)) * FlyDirection;
+                    this.FlyDirection = Quaternion.AngleAxis(turnRate * Time.deltaTime, new Vector3(0, 0, -1)) * FlyDirection;
                 }
                 else
                 {
-                    this.FlyDirection = Quaternion.AngleAxis(oblique * Time.deltaTime, new Vector3(0, 0, 1)) * FlyDirection; 
+                    this.FlyDirection = Quaternion.AngleAxis(turnRate * Time.deltaTime, new Vector3(0, 0, 1)) * FlyDirection; 
                 }
             }
             else
@@ -170,7 +170,7 @@ namespace Ether.DualityShip
             // switches the drone to the fight state.
             if (Target == false && m_Influence != null)
             {
-                float distanceArrow = 1000000000000;//最短距离
+                float nearestDistance = 1000000000000;//最短距离
                 for (int i = 0; i < ShipManager.Instance.NumShips; i++)
                 {
                     Ship signShip = ShipManager.Instance.GetShip(i);
@@ -178,9 +178,9 @@ namespace Ether.DualityShip
                     if (signShip.gameObject.activeSelf && InfluenceMG.Instance.isHostile(m_Influence, signShipV.m_ShipStruct.Influence))
                     {
                         Vector3 deltaPos = signShip.transform.position - transform.position;
-                        if (deltaPos.magnitude < distanceArrow)
+                        if (deltaPos.magnitude < nearestDistance)
                         {
-                            distanceArrow = deltaPos.magnitude;
+                            nearestDistance = deltaPos.magnitude;
                             Target = signShip.gameObject;
                         }
                     }
