@@ -67,11 +67,11 @@ public class Honeycomb_30 : Missile
                 m_ContinueFireTimeCount = 0;
                 // Each round uses the slot's current position and direction, so the burst follows
                 // the turret while it turns.
-                MissileFunction MissileFunction = base.Fire(m_MultiFireShip, Slot, Slot.transform.position, Slot.CurrentWeaponDirection) as MissileFunction;
+                MissileFunction missile = base.Fire(m_MultiFireShip, Slot, Slot.transform.position, Slot.CurrentWeaponDirection) as MissileFunction;
 
-                if (MissileFunction)
+                if (missile)
                 {
-                    MissileFunction.m_Trace = true;
+                    missile.m_Trace = true;
                 }
             }
 

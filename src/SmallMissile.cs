@@ -337,21 +337,21 @@ class UAV : Weapon
         // Restarts the 1.5s wait before the next launch.
         m_OutTime = 0;
         FlyItem item = base.Fire(ship, slot, position, direction);
-        UAVFunction UPV = item as UAVFunction;
-        if (UPV)
+        UAVFunction uav = item as UAVFunction;
+        if (uav)
         {
-            UPV.m_HP = m_UAVHP;
-            UPV.m_AmmoCapacity = m_AmmoCapacity;
+            uav.m_HP = m_UAVHP;
+            uav.m_AmmoCapacity = m_AmmoCapacity;
             // A new drone inherits the target most recently set by ArmShip.
             if (m_Target)
             {
-                UPV.Target = m_Target.gameObject;
+                uav.Target = m_Target.gameObject;
             }
         }
 
 
         m_LoadingCount--;
-        m_UAVSortileList.Add(UPV);//发射出去的无人机进行记录
+        m_UAVSortileList.Add(uav);//发射出去的无人机进行记录
 
         return item;
     }
