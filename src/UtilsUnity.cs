@@ -92,14 +92,13 @@ class UtilsUnity
     public static void SetGUIActive(GameObject gameObject, bool isVisible)
     {
         float alpha = isVisible ? 1 : 0;
-        bool raycast = isVisible;
         CanvasGroup canvasGroup = gameObject.GetComponent<CanvasGroup>();
         if (!canvasGroup)
         {
             canvasGroup = gameObject.AddComponent<CanvasGroup>();
         }
         canvasGroup.alpha = alpha;
-        canvasGroup.blocksRaycasts = raycast;
+        canvasGroup.blocksRaycasts = isVisible;
     }
 
     public static bool IsGUIActive(GameObject gameObject)
