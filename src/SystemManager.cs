@@ -49,10 +49,10 @@ public class SystemManager : MonoBehaviour
         }
         else
         {
-            Canvas cav2 = UtilsUnity.GetCanvas();
-            if (cav2 && Mathf.Abs(cav2.scaleFactor - 2) > 0.01f)
+            Canvas cav = UtilsUnity.GetCanvas();
+            if (cav && Mathf.Abs(cav.scaleFactor - 2) > 0.01f)
             {
-                cav2.scaleFactor = 2;
+                cav.scaleFactor = 2;
             }
         }
 

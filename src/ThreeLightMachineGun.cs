@@ -44,11 +44,11 @@ internal class ThreeLightMachineGun : Weapon
         // Crossing the aim with the z axis gives a perpendicular vector in the 2D plane. For aim
         // (1,0,0) it is (0,-1,0), so the shots leave at y -0.1, +0.1 and 0. The offsets are 0.1
         // only for a unit-length aim.
-        Vector3 p = Vector3.Cross(direction, new Vector3(0f, 0f, 1f));
-        Vector3 vector = p * 0.1f;
-        base.Fire(ship, Slot, position + vector, direction);
-        vector = p * -0.1f;
-        base.Fire(ship, Slot, position + vector, direction);
+        Vector3 side = Vector3.Cross(direction, new Vector3(0f, 0f, 1f));
+        Vector3 offset = side * 0.1f;
+        base.Fire(ship, Slot, position + offset, direction);
+        offset = side * -0.1f;
+        base.Fire(ship, Slot, position + offset, direction);
         base.Fire(ship, Slot, position, direction);
         return null;
     }

@@ -16,8 +16,8 @@ class UtilsGame
         if (obj == null || ship == null)
             return false;
 
-        Ship temp = FindShip(obj);
-        if (ship != temp)
+        Ship objShip = FindShip(obj);
+        if (ship != objShip)
             return true;
         return false;
     }
@@ -30,10 +30,10 @@ class UtilsGame
     {
         while (obj)
         {
-            Ship temp = obj.GetComponent<Ship>();
-            if (temp)
+            Ship ship = obj.GetComponent<Ship>();
+            if (ship)
             {
-                return temp;
+                return ship;
             }
             UAVFunction uav = obj.GetComponent<UAVFunction>();
 
