@@ -232,7 +232,7 @@ public class Level : MonoBehaviour
         {
             // One roll per ship: below 0.01 (a 1% chance) it also drops an engine material
             // matching its licence level.
-            float experimentalRequirement = Random.Range(0.0f, 1.0f);
+            float engineDropRoll = Random.Range(0.0f, 1.0f);
 
             for (int i = 0; i < ship.m_WeaponSlots.Count; i++)
             {
@@ -246,7 +246,7 @@ public class Level : MonoBehaviour
                 }
             }
 
-            if(experimentalRequirement < 0.01)
+            if(engineDropRoll < 0.01)
             {
                 switch (ship.m_ShipStruct.m_LicenseLevel)
                 {

@@ -112,15 +112,15 @@ public class Shop : MonoBehaviour {
                 m_ItemList.Add(commodity);
             }
         }
-        foreach (var it2 in m_ItemList)
+        foreach (var commodity in m_ItemList)
         {
-            it2.transform.SetParent(m_WeaponShopPanel.transform);
-            it2.transform.localScale = new Vector3(1, 1, 1);
-            it2.gameObject.SetActive(true);
+            commodity.transform.SetParent(m_WeaponShopPanel.transform);
+            commodity.transform.localScale = new Vector3(1, 1, 1);
+            commodity.gameObject.SetActive(true);
             // Hides goods already bought today.
             for (int i = 0; i < Player.Instance.m_WeaponShopBuyIndices.Count; i++) {
-                if (Player.Instance.m_WeaponShopBuyIndices[i] == it2.m_CommodityID) {
-                    it2.gameObject.SetActive(false);
+                if (Player.Instance.m_WeaponShopBuyIndices[i] == commodity.m_CommodityID) {
+                    commodity.gameObject.SetActive(false);
                 }
             }
         }
@@ -262,7 +262,7 @@ public class Shop : MonoBehaviour {
         // Must run before building either list so the panels never show both buy and sell entries.
         CleanShopItem();
 
-        Image fron = GetComponent<Image>();
+        Image background = GetComponent<Image>();
         if (value)
         {
             
@@ -271,12 +271,12 @@ public class Shop : MonoBehaviour {
             
 
             // A tinted background marks sell mode, and white marks buy mode.
-            fron.color = new Vector4(0.8f, 0.8f, 0.4f, 0.8f);
+            background.color = new Vector4(0.8f, 0.8f, 0.4f, 0.8f);
         }
         else
         {
             initShopList();
-            fron.color = new Vector4(1f, 1f, 1f, 0.8f);
+            background.color = new Vector4(1f, 1f, 1f, 0.8f);
         }
     }
 
