@@ -51,10 +51,10 @@ public class LogsPanel : MonoBehaviour , IPointerEnterHandler , IPointerExitHand
 
     public void AddMessage(string value)
     {
-        Text lTemp = Instantiate<Text>(m_MessageProfab);
-        lTemp.text = value;
-        lTemp.transform.SetParent(m_MessageParent.transform);
-        lTemp.transform.localScale = new Vector3(1,1,1);
+        Text lMessage = Instantiate<Text>(m_MessageProfab);
+        lMessage.text = value;
+        lMessage.transform.SetParent(m_MessageParent.transform);
+        lMessage.transform.localScale = new Vector3(1,1,1);
         // Every message reopens the panel. Message entries are never removed from m_MessageParent.
         m_Panel.SetActive(true);
     }

@@ -42,7 +42,7 @@ public class Message : MonoBehaviour
         // Screen height in canvas units. With a height of 800, the text starts at y=200, is at 300
         // after 1 s (alpha 0.5) and reaches 400 as it vanishes.
         int lScreentHeight = (int)(Screen.height / UtilsUnity.GetCanvasScale());
-        float lOffX = lScreentHeight / 4 + (1 - lAlpha) * (lScreentHeight / 4);
-        lTransform.localPosition = new Vector3(0, lOffX);
+        float lOffY = lScreentHeight / 4 + (1 - lAlpha) * (lScreentHeight / 4);
+        lTransform.localPosition = new Vector3(0, lOffY);
     }
 }

@@ -33,9 +33,9 @@ class MessageShow
     /// </summary>
     public void Update()
     {
-        float m_MessageSpace = 0.4f;
+        float lMessageSpace = 0.4f;
         m_TimeCount += Time.deltaTime;
-        if (m_ShowMessageList.Count > 0 && m_TimeCount > m_MessageSpace)
+        if (m_ShowMessageList.Count > 0 && m_TimeCount > lMessageSpace)
         {
             MessageStruct lMessageStruct = m_ShowMessageList[0];
             // append is false so the message is shown now rather than queued again.

@@ -14,15 +14,15 @@ public class Missile : Weapon
     /// </summary>
     public override FlyItem Fire(GameObject ship, WeaponSlot slot, Vector3 position, Vector3 direction)
     {
-        FlyItem m = base.Fire(ship, slot, position, direction);
-        MissileFunction missileFunction = m as MissileFunction;
+        FlyItem result = base.Fire(ship, slot, position, direction);
+        MissileFunction missileFunction = result as MissileFunction;
         if (missileFunction)
         {
             missileFunction.m_HP = m_Hp;
             missileFunction.m_Target = m_Target;
         }
 
-        return m;
+        return result;
     }
    
 }
