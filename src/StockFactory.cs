@@ -43,10 +43,10 @@ class StockFactory
         Register<LaiYang>();
         Register<DaMi>();
         Register<NiFeng>();
-        foreach (var itemobj in m_Stockbjs)
+        foreach (var stockobj in m_Stockbjs)
         {
             // Keyed by the StockID name. Two types sharing an ID would make Add throw here.
-            m_Stocks.Add(itemobj.m_Name, itemobj.CreateStock());
+            m_Stocks.Add(stockobj.m_Name, stockobj.CreateStock());
         }
 
     }
@@ -59,7 +59,7 @@ class StockFactory
     /// Looks up by StockID name, such as "DA_MI", not by display name. Returns a new instance, or
     /// null if there is no match.
     /// </summary>
-    public Stock CreateCharacter(string name)
+    public Stock CreateStock(string name)
     {
         for (int i = 0; i < m_Stockbjs.Count; i++)
         {
@@ -81,7 +81,7 @@ class StockFactory
 
 public class StockObjBase
 {
-    public Stock m_Character;
+    public Stock m_Stock;
     public string m_Name;
 
     public virtual Stock CreateStock()
@@ -97,9 +97,9 @@ public class StockObj<T> : StockObjBase where T : new()
 {
     public StockObj()
     {
-        m_Character = new T() as Stock;
+        m_Stock = new T() as Stock;
 
-        m_Name = m_Character.m_ID.ToString();
+        m_Name = m_Stock.m_ID.ToString();
     }
 
     public override Stock CreateStock()
