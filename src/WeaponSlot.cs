@@ -74,12 +74,13 @@ public class WeaponSlot : Slot
     }
 
     /// <summary>
-    /// Mounts weapon, or empties the slot with null. The old weapon's emitter goes with it. With b
-    /// false a weapon bigger than the slot is refused; with b true it is mounted whatever its size.
+    /// Mounts weapon, or empties the slot with null. The old weapon's emitter goes with it. With
+    /// force false a weapon bigger than the slot is refused; with force true it is mounted whatever
+    /// its size.
     /// </summary>
-    public void switchWeapon(Weapon weapon, bool b)
+    public void switchWeapon(Weapon weapon, bool force)
     {
-        if (weapon != null && !b && SizeOf(weapon.m_Level) > SizeOf(m_Level))
+        if (weapon != null && !force && SizeOf(weapon.m_Level) > SizeOf(m_Level))
         {
             return;
         }
