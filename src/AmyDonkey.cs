@@ -76,7 +76,7 @@ public class AmyDonkey : Ship
 
         // Clamp returns MaxAngle exactly, so this fires once the wings are fully closed. Guns and
         // shield stay on while the wings are still folding back.
-        if (m_WingAngle == 50f)
+        if (m_WingAngle == MaxAngle)
         {
             if (m_AdditionalWeaponSlotLeft)
             {
