@@ -84,7 +84,7 @@ public class LicensePanel : MonoBehaviour
         lList.Add(m_MoveExamProcess);
         lList.Add(m_ShotExamProcess);
         lList.Add(m_RealFightExmanProcess);
-        for(int i = 0;i< 3; i++)
+        for(int i = 0;i< Player.EXAMINATION_NUMBER; i++)
         {
             // DriveLicenseState[level, i] holds one result per exam, in the same order as lList:
             // move, shot, real fight.

@@ -29,7 +29,7 @@ public class Player
     /// Rows are licence levels 0–4; columns are exam grades (0 none, 1 passed, 2 big success), e.g.
     /// column 1 shot and column 2 real fight.
     /// </summary>
-    public int[,] DriveLicenseState = new int[5, 3];  // the drive license state
+    public int[,] DriveLicenseState = new int[5, EXAMINATION_NUMBER];  // the drive license state
     public int m_BattleLevel = 1;
 
     public int m_ShopUpdateDate = 0;        // 更新商品日期
@@ -270,7 +270,7 @@ public class Player
         {
             JsonData drivelevel = new JsonData();
             drivelevel.SetJsonType(JsonType.Array);
-            for (int j = 0; j < 3; j++)
+            for (int j = 0; j < EXAMINATION_NUMBER; j++)
             {
                 drivelevel.Add(DriveLicenseState[i,j]);
             }
@@ -423,7 +423,7 @@ public class Player
                 {
                     var states = stateDictionary["DriveLevel" + i].ValueAsArray();
                     // Reads at most 3 grades per level, even when the stored array has more.
-                    for (int j = 0; j < 3 && j < states.Count; j++)
+                    for (int j = 0; j < EXAMINATION_NUMBER && j < states.Count; j++)
                     {
                         DriveLicenseState[i, j] = states[j].ValueAsInt();
                     }

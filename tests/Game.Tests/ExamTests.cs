@@ -122,7 +122,7 @@ public class ExamTests
         exam.m_Destination.SendMessage("OnTriggerEnter2D", ship.GetComponent<Collider2D>());
         World.Frames(1);
 
-        Assert.Equal(2, Player.Instance.DriveLicenseState[4, 0]);
+        Assert.Equal(2, Player.Instance.DriveLicenseState[(int)Driver.DriveLevel.LEVEL_D, 0]);
         Assert.Equal(2, ExamRoom.SavedGrade(0));
         Assert.True(exam.SucceedB.gameObject.activeSelf);
         Assert.False(Cockpit.Control.enabled);
@@ -175,7 +175,7 @@ public class ExamTests
         for (int path = 0; path < 4; path++)
         {
             World.Reset();
-            Player.Instance.DriveLicenseState[4, 1] = path == 2 ? 2 : 0;
+            Player.Instance.DriveLicenseState[(int)Driver.DriveLevel.LEVEL_D, 1] = path == 2 ? 2 : 0;
             World.Load(() => exam = ExamRoom.Fight<ExaminationShot>(3));
             exam.OnStart();
             World.Frames(path == 0 ? 30 : path == 3 ? 210 : 120);

@@ -124,7 +124,7 @@ public class LicensePanelTests
         int[][] grades = { new[] { 1, 1, 1 }, new[] { 1, 2, 2 }, new[] { 2, 2, 2 } };
         for (int i = 0; i < grades.Length; i++)
         {
-            for (int j = 0; j < 3; j++)
+            for (int j = 0; j < Player.EXAMINATION_NUMBER; j++)
             {
                 Player.Instance.DriveLicenseState[(int)Driver.DriveLevel.LEVEL_D, j] = grades[i][j];
             }
@@ -165,7 +165,7 @@ public class LicensePanelTests
         Assert.Equal("随便", m_Panel.m_LicenseBook.m_Pass2L.text);
         Assert.Contains(pilot.m_Kind.ToString(), File.ReadAllText(Path.Combine(World.SaveFolder, "Commander.sav")));
 
-        for (int j = 0; j < 3; j++)
+        for (int j = 0; j < Player.EXAMINATION_NUMBER; j++)
         {
             Player.Instance.DriveLicenseState[(int)Driver.DriveLevel.LEVEL_D, j] = 2;
         }
