@@ -20,9 +20,9 @@ namespace Math
         /// </summary>
         public static float lerp(float a, float b, float x)
         {
-            float f = x * 3.1415927f;
-            float f1 = (1f - (float)System.Math.Cos(f)) * 0.5f;
-            return a * (1f - f1) + b * f1;
+            float angle = x * Mathf.PI;
+            float weight = (1f - (float)System.Math.Cos(angle)) * 0.5f;
+            return a * (1f - weight) + b * weight;
         }
     }
 
