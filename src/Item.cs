@@ -89,14 +89,14 @@ public class Item
     //价格
     public int m_Price = 1;
     //物品的数量
+    /// <summary>
+    /// During createRandomItem, m_Number briefly holds a cumulative weight instead of a count.
+    /// </summary>
     public int m_Number = 0;
 
     //掉落概率， 区分等级
     public float m_DropRate = 0.1f;
 
-    /// <summary>
-    /// During createRandomItem, m_Number briefly holds a cumulative weight instead of a count.
-    /// </summary>
     public string Name = "none";        // 月饼的品种
     public string Perview = "none";         //显示用的图片路径
     public string PerfabPath = "none";     //生成道具时使用的预制 
