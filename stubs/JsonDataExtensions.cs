@@ -1,6 +1,7 @@
 // Stands in for the ValueAs... members of the LitJson fork that the game was written against.
 // The LitJson package served here (0.19.0) lacks them, so they are written again from their
-// callers (Player, Commander, Character, Ship, Stone) as extension methods that hand on to JsonData.
+// callers (Player, Commander, Character, Ship, Stone) as extension methods that hand on to
+// JsonData.
 using System.Collections.Generic;
 using LitJson;
 
